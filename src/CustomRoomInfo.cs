@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class CustomRoomInfo
+{
+
+	public GameObject roomInfoGroupGo;
+	public UILabel roomLabelName;
+	public UILabel roomLabelAmountPlayer;
+}
