@@ -965,26 +965,3 @@ public class GuiInteraction : MonoBehaviour {
 		}
 	}
 }
-//==============================================================================================
-//================================Save data only user
-//==============================================================================================
-
-[System.Serializable]
-public class PlayerReadyInfo{
-	public GameObject playerInfoGroupGO;
-	public UILabel playerLabelUsername;
-	public UISprite playerReadySprite;
-}
-[System.Serializable]
-public class CustomRoomInfo{
-	public GameObject roomInfoGroupGo;
-	public UILabel roomLabelName;
-	public UILabel roomLabelAmountPlayer;
-}
-[System.Serializable]
-public class PlayerStats{
-	public UILabel username;
-	public UILabel kill;
-	public UILabel death;
-	public UILabel alive;
-}
