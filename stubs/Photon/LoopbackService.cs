@@ -67,12 +67,21 @@ public static class LoopbackService
 		return p;
 	}
 
-	// Another player leaves; the clients still in its room are told.
+	// Another player makes a room and is in it; every property is lobby-listed.
+	public static PhotonPlayer AddRoom(string roomName, bool visible, string owner, ExitGames.Client.Photon.Hashtable properties)
+	{
+		rooms.Add(new Room { name = roomName, visible = visible, maxPlayers = 6, customProperties = properties, lobbyProperties = new List<object>(properties.Keys).ConvertAll(k => k.ToString()).ToArray() });
+		return AddPlayer(roomName, owner);
+	}
+
+	// Another player leaves, its objects with it; the clients still in its room are told.
 	public static void RemovePlayer(PhotonPlayer p)
 	{
 		Room r = rooms.Find(x => x.players.Contains(p));
 		if (r == null) return;
 		Leave(r, p);
+		foreach (GameObject go in Host.Objects)
+			if (go.GetComponent<PhotonView>() != null && go.GetComponent<PhotonView>().ownerId == p.ID) UnityEngine.Object.Destroy(go);
 		if (r == PhotonNetwork.room) Host.Later(() => Host.SendMessageToAll("OnPhotonPlayerDisconnected", p));
 	}
 
