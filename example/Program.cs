@@ -5,9 +5,11 @@ using UnityEngine;
 
 public static class Program
 {
-	public static void Main()
+	// The argument offline makes the Photon service unreachable.
+	public static void Main(string[] args)
 	{
 		Scene.Build();
+		LoopbackService.reachable = Array.IndexOf(args, "offline") < 0;
 		string line;
 		while (!Host.quit && (line = Console.ReadLine()) != null)
 		{

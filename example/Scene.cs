@@ -213,7 +213,7 @@ public static class Scene
 		return found;
 	}
 
-	// One typed line; returns what it prints.
+	// One typed line; returns what it prints. Time passes only with wait (and a zone's tap).
 	public static string Do(string line)
 	{
 		string[] w = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
@@ -275,11 +275,10 @@ public static class Scene
 			default:
 				return "unknown line: " + line;
 		}
-		Host.Frame();
 		return "";
 	}
 
-	// Active panels, label texts, ready colours, chat lines, banner.
+	// Active panels, label texts, ready colours, the map icon, chat lines, banner.
 	static string Show()
 	{
 		StringBuilder s = new StringBuilder("panels:");
@@ -292,6 +291,7 @@ public static class Scene
 			UISprite sprite = go.GetComponent<UISprite>();
 			if (label != null && label.enabled && label.text != "") s.Append("\n  " + go.name + ": " + label.text);
 			if (sprite != null) s.Append("\n  " + go.name + ": " + sprite.color);
+			if (go.GetComponent<UITexture>() != null) s.Append("\n  " + go.name + ": " + go.GetComponent<UITexture>().mainTexture);
 		}
 		foreach (UITextList list in new[] { gui.chatRoom, gui.chat })
 			if (list.gameObject.activeInHierarchy)

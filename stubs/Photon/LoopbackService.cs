@@ -68,10 +68,12 @@ public static class LoopbackService
 	}
 
 	// Another player makes a room and is in it; every property is lobby-listed.
-	public static PhotonPlayer AddRoom(string roomName, bool visible, string owner, ExitGames.Client.Photon.Hashtable properties)
+	public static Room AddRoom(string roomName, bool visible, string owner, ExitGames.Client.Photon.Hashtable properties)
 	{
-		rooms.Add(new Room { name = roomName, visible = visible, maxPlayers = 6, customProperties = properties, lobbyProperties = new List<object>(properties.Keys).ConvertAll(k => k.ToString()).ToArray() });
-		return AddPlayer(roomName, owner);
+		Room r = new Room { name = roomName, visible = visible, maxPlayers = 6, customProperties = properties, lobbyProperties = new List<object>(properties.Keys).ConvertAll(k => k.ToString()).ToArray() };
+		rooms.Add(r);
+		AddPlayer(roomName, owner);
+		return r;
 	}
 
 	// Another player leaves, its objects with it; the clients still in its room are told.
