@@ -28,7 +28,7 @@ public static class Scene
 		Host.Reset();
 		LoopbackService.Reset();
 		PlayerPrefs.Reload();
-		Host.RegisterScene(1, () => { Decors(); Obstacle("Wall", new Vector3(0, 10, -10)); });
+		Host.RegisterScene(1, () => { Decors(); Obstacle("Wall", new Vector3(0, 10, -5)); });
 		Host.RegisterScene(2, () => Obstacle("Barn", new Vector3(237, 10, 95)));
 		Host.RegisterScene(3, () => Obstacle("House", new Vector3(212, 10, 226)));
 		LoopbackService.RegisterPrefab("Prop", Prop);
@@ -154,7 +154,7 @@ public static class Scene
 	{
 		GameObject go = new GameObject(name);
 		go.transform.position = position;
-		go.AddComponent<Collider>().radius = 3;
+		go.AddComponent<Collider>().radius = 4;
 		go.AddComponent<Renderer>().material = new Material(name + " material");
 		go.AddComponent<ObstacleView>().transparentM = new Material("Transparent");
 	}
@@ -278,7 +278,7 @@ public static class Scene
 		return "";
 	}
 
-	// Active panels, label texts, ready colours, the map icon, chat lines, banner.
+	// Active panels, label texts, ready colours, the map icon, chat lines, the player, camera, banner.
 	static string Show()
 	{
 		StringBuilder s = new StringBuilder("panels:");
@@ -296,6 +296,9 @@ public static class Scene
 		foreach (UITextList list in new[] { gui.chatRoom, gui.chat })
 			if (list.gameObject.activeInHierarchy)
 				foreach (string l in list.lines) s.Append("\n  " + list.name + "> " + l);
+		if (ControlGame.instance != null && ControlGame.instance.player != null)
+			s.Append("\nplayer: " + ControlGame.instance.player.transform.position + " state " + ControlGame.instance.player.GetComponent<MovementNetwork>().state);
+		s.Append("\ncamera: " + Camera.main.transform.position);
 		s.Append("\nbanner: " + (Find("Ads").GetComponent<AdmobVNTIS>().bannerShown ? "shown" : "hidden"));
 		return s.ToString();
 	}

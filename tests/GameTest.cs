@@ -62,11 +62,24 @@ public abstract class GameTest
 		return Remote(bob, bobPrefab, propAt);
 	}
 
+	// Bob joins and is ready; the first round times out and Alice, who hunted, is a prop in
+	// the second, past the 6 s in which a round's end can't end another.
+	protected static PhotonPlayer PropRound()
+	{
+		PlayMap(0);
+		PhotonPlayer bob = Join("Bob", true);
+		bob.SetCustomProperties(new ExitGames.Client.Photon.Hashtable { { "Team", "2" }, { "Vie", 1 }, { "Kill", 0 }, { "Death", 0 } });
+		Do("click b_RM_Ready", "wait 248");
+		return bob;
+	}
+
+	// Another player's object, where its owner says it is.
 	protected static GameObject Remote(PhotonPlayer owner, string prefab, Vector3 at)
 	{
 		GameObject go = PhotonNetwork.Instantiate(prefab, at, Quaternion.identity, 0);
 		go.GetComponent<PhotonView>().ownerId = owner.ID;
 		Do("wait 0.1");
+		go.GetComponent<PhotonView>().Receive(at, Quaternion.identity, 0);
 		return go;
 	}
 
