@@ -49,8 +49,9 @@ public class ControlPlayer : MonoBehaviour {
 	}
 
 	public void UpdateChara(){
+		// The state sets the speed, the stick the direction (in first-person view, from where the player faces).
 		float speed = (myMN.state == 2) ? runSpeed : walkSpeed;
-		Vector3 dir = GameManager.instance.FpsView ? transform.rotation * moveDir : moveDir;
+		Vector3 dir = GameManager.instance.FpsView ? transform.rotation * moveDir.normalized : moveDir.normalized;
 		transform.position += dir * speed * Time.deltaTime;
 
 		if(myMN.hp){
