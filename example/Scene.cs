@@ -278,7 +278,7 @@ public static class Scene
 		return "";
 	}
 
-	// Active panels, label texts, ready colours, the map icon, chat lines, the player, camera, banner.
+	// Active panels, label texts, ready colours, the map icon, chat lines, the player, camera, first-person view, banner.
 	static string Show()
 	{
 		StringBuilder s = new StringBuilder("panels:");
@@ -299,6 +299,8 @@ public static class Scene
 		if (ControlGame.instance != null && ControlGame.instance.player != null)
 			s.Append("\nplayer: " + ControlGame.instance.player.transform.position + " state " + ControlGame.instance.player.GetComponent<MovementNetwork>().state);
 		s.Append("\ncamera: " + Camera.main.transform.position);
+		if (GameManager.instance.FpsView)
+			s.Append("\nfirst-person: weapon " + CamShowWeapon.instance.weapon.activeSelf + ", crosshair " + gui.texTarget.activeSelf + ", sky " + ((Camera.main.cullingMask & 1 << 14) != 0));
 		s.Append("\nbanner: " + (Find("Ads").GetComponent<AdmobVNTIS>().bannerShown ? "shown" : "hidden"));
 		return s.ToString();
 	}

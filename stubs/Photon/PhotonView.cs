@@ -24,13 +24,14 @@ public class PhotonView : MonoBehaviour
 		Run(methodName, PhotonNetwork.player, parameters);
 	}
 
-	// A PhotonMessageInfo with the sender is appended when the method takes one.
+	// Runs the methods of that name marked [RPC]; a PhotonMessageInfo with the sender is appended
+	// when the method takes one.
 	internal void Run(string methodName, PhotonPlayer sender, object[] parameters)
 	{
 		foreach (Component c in gameObject.components.ToArray())
 		{
 			MethodInfo m = c is MonoBehaviour ? Host.Find(c.GetType(), methodName) : null;
-			if (m == null) continue;
+			if (m == null || !m.IsDefined(typeof(RPCAttribute), false)) continue;
 			object[] args = parameters;
 			ParameterInfo[] p = m.GetParameters();
 			if (p.Length > 0 && p[p.Length - 1].ParameterType == typeof(PhotonMessageInfo))
