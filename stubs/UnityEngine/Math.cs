@@ -19,11 +19,6 @@ namespace UnityEngine
 			get { return new Vector3(0, 0, 0); }
 		}
 
-		public static Vector3 up
-		{
-			get { return new Vector3(0, 1, 0); }
-		}
-
 		public static Vector3 forward
 		{
 			get { return new Vector3(0, 0, 1); }
