@@ -140,6 +140,7 @@ public static class Scene
 		gui.listDescriptionMode.Add(Child(gui.panelGamemodeSelectionMenu, "Shrubbery description"));
 		gui.listDescriptionMode[1].SetActive(false);
 		Add<UISlider>(gui.panelSettingsMenu, "sliderDistanceView");
+		Add<UIInput>(gui.panelSettingsMenu, "inputLanguage");
 	}
 
 	static void Decors()
@@ -270,7 +271,8 @@ public static class Scene
 					GameManager.instance.ModifyDistanceView(go.GetComponent<UISlider>().value);
 					GameManager.instance.SaveCameraOption(go.GetComponent<UISlider>().value, true);
 				}
-				else return "enter: in_IGM_Chat, in_LP_RoomChat, sliderSensitivity or sliderDistanceView";
+				else if (go != null && go.name == "inputLanguage") LocalizationFontMap.instance.SetCurrentFont(go.GetComponent<UIInput>().value);
+				else return "enter: in_IGM_Chat, in_LP_RoomChat, sliderSensitivity, sliderDistanceView or inputLanguage";
 				break;
 			default:
 				return "unknown line: " + line;
@@ -278,7 +280,7 @@ public static class Scene
 		return "";
 	}
 
-	// Active panels, label texts, ready colours, the map icon, chat lines, the player, camera, first-person view, banner.
+	// Active panels, label texts, ready colours, the map icon, chat lines, the player, camera, first-person view, font, banner.
 	static string Show()
 	{
 		StringBuilder s = new StringBuilder("panels:");
@@ -301,6 +303,7 @@ public static class Scene
 		s.Append("\ncamera: " + Camera.main.transform.position);
 		if (GameManager.instance.FpsView)
 			s.Append("\nfirst-person: weapon " + CamShowWeapon.instance.weapon.activeSelf + ", crosshair " + gui.texTarget.activeSelf + ", sky " + ((Camera.main.cullingMask & 1 << 14) != 0));
+		if (LocalizationFontMap.instance.currentFont != null) s.Append("\nfont: " + LocalizationFontMap.instance.currentFont.name);
 		s.Append("\nbanner: " + (Find("Ads").GetComponent<AdmobVNTIS>().bannerShown ? "shown" : "hidden"));
 		return s.ToString();
 	}

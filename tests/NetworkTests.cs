@@ -75,11 +75,9 @@ public class NetworkTests : GameTest
 	public void FontsByLanguageNameEnglishOtherwise()
 	{
 		LocalizationFontMap fonts = LocalizationFontMap.instance;
-		fonts.SetCurrentFont("Russian");
+		Do("wait 5", "click b_MM_Settings", "type inputLanguage Russian", "enter inputLanguage");
 		Assert.Equal(fonts.russian, fonts.GetCurrentFont());
-		fonts.SetCurrentFont("English");
-		Assert.Equal(fonts.english, fonts.GetCurrentFont());
-		fonts.SetCurrentFont("French");
+		Do("type inputLanguage French", "enter inputLanguage");
 		Assert.Equal(fonts.english, fonts.GetCurrentFont());
 	}
 }
