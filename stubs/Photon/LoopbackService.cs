@@ -83,7 +83,10 @@ public static class LoopbackService
 		if (r == null) return;
 		Leave(r, p);
 		foreach (GameObject go in Host.Objects)
-			if (go.GetComponent<PhotonView>() != null && go.GetComponent<PhotonView>().ownerId == p.ID) UnityEngine.Object.Destroy(go);
+		{
+			PhotonView view = go.GetComponent<PhotonView>();
+			if (view != null && view.ownerId == p.ID) UnityEngine.Object.Destroy(go);
+		}
 		if (r == PhotonNetwork.room) Host.Later(() => Host.SendMessageToAll("OnPhotonPlayerDisconnected", p));
 	}
 
