@@ -37,8 +37,8 @@ public class ControlPlayer : MonoBehaviour {
 			return;
 		}
 		if(GameManager.instance.FpsView){
-			// First-person view turns by the stick, scaled by the pause menu's sensitivity.
-			transform.rotation = transform.rotation * Quaternion.Euler(0, angle * GameManager.instance.sensitivy, 0);
+			// First-person view turns by the stick each second, scaled by the pause menu's sensitivity.
+			transform.rotation = transform.rotation * Quaternion.Euler(0, angle * GameManager.instance.sensitivy * Time.deltaTime, 0);
 		}else{
 			transform.rotation = Quaternion.Euler(0, angle, 0);
 		}

@@ -33,6 +33,10 @@ public class PlayTests : GameTest
 		Assert.Equal(1, CamShowWeapon.instance.partE1.particleCount);
 		Assert.True(Mine().GetComponent<Weapon>().muzzle.isPlaying);
 		Assert.True(Mine().GetComponent<Animation>().IsPlaying("fire"));
+		Do("stick 1", "click b_IGM_Pause", "type sliderSensitivity 0.5", "enter sliderSensitivity", "click b_PM_Back");
+		Vector3 facing = Mine().transform.forward;
+		Do("stick 1 1 0", "wait 1", "stick 1");
+		Assert.Equal(0.707f, Vector3.Dot(facing, Mine().transform.forward), 2);
 	}
 
 	[Fact]
