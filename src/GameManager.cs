@@ -53,7 +53,7 @@ public class GameManager : MonoBehaviour
 
 		ActiveJoystick(false);
 
-		sensitivy = PlayerPrefs.GetFloat("Sensitivity");
+		sensitivy = PlayerPrefs.GetFloat("Sensitivity", sensitivy);
 
 		distanceView = PlayerPrefs.GetFloat("DistanceView");
 
@@ -360,6 +360,12 @@ public class GameManager : MonoBehaviour
 
 	public void SpectTap()
 	{
+		// Players who left shorten the list, which may leave the cursor past its end.
+		if(idSpectate >= listPlayerInfo.Count)
+		{
+			idSpectate = 0;
+		}
+
 		for(int i = idSpectate; i < listPlayerInfo.Count; i++)
 		{
 			// Reaching the last index resets the cursor to 0. It stays 0 only if no player is

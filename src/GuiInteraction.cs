@@ -421,17 +421,15 @@ public class GuiInteraction : MonoBehaviour {
 		}
 	}
 	void NextCustomRoomList(GameObject go){
-		// Pages step by five, one per row slot. The offset is clamped to the room count, so with
-		// 12 rooms it goes 0, 5, 10, 12, and at 12 every slot is hidden.
+		// Pages step by five, one per row slot. A step past the last room is taken back, so with
+		// 12 rooms it goes 0, 5, 10 and stays at 10.
 		idNPRoomInfoShow = idNPRoomInfoShow + 5;
-		if(idNPRoomInfoShow > listRoomInfo.Count){
-			idNPRoomInfoShow = listRoomInfo.Count;
+		if(idNPRoomInfoShow >= listRoomInfo.Count){
+			idNPRoomInfoShow = idNPRoomInfoShow - 5;
 		}
 		GetRoomList(idNPRoomInfoShow);
 	}
 	void PreviousCustomRoomList(GameObject go){
-		// Going back from the clamped end does not land on a page boundary. With 12 rooms, 12
-		// minus 5 gives 7, which shows rooms 7 to 11.
 		idNPRoomInfoShow = idNPRoomInfoShow - 5;
 		if(idNPRoomInfoShow <= 0){
 			idNPRoomInfoShow = 0;
@@ -613,6 +611,7 @@ public class GuiInteraction : MonoBehaviour {
 	}
 	void PauseReturnToMainMenu(GameObject go){
 		HSPanelPauseMenu(false);
+		paused = false;
 		GameManager.instance.Reset();
 	}
 	void SpectateButtonTap(GameObject go){

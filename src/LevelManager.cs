@@ -70,7 +70,10 @@ public class LevelManager : MonoBehaviour
 		{
 			GameManager.instance.map = Application.loadedLevel - 1;
 		}
-		GameManager.instance.map = newLevel;
+		else
+		{
+			GameManager.instance.map = newLevel;
+		}
 		CamSpect.instance.ResetPosCam();
 		
 		GuiInteraction.instance.HSPanelLoadingLevel(false);

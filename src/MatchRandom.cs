@@ -108,6 +108,7 @@ public class MatchRandom : MonoBehaviour {
 
 			int.TryParse(idMap, out GuiInteraction.instance.mapSelected);
 			LevelManager.instance.ChangeLevel(GuiInteraction.instance.mapSelected, 2);
+			return;
 		}
 
 		NetworkRPC.instance.GetPlayerList();

@@ -264,7 +264,7 @@ public class NetworkRPC : MonoBehaviour {
 		amountWantKick++;
 
 		if(amountWantKick > 2){
-			if(PhotonNetwork.isMasterClient){
+			if(PhotonNetwork.isMasterClient && amountWantKick == 3){
 				myPV.RPC("KickMe", PhotonTargets.All);
 			}
 		}else{

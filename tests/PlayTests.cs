@@ -9,6 +9,7 @@ public class PlayTests : GameTest
 		PlayMap(0);
 		Do("click b_RM_Ready", "click b_IGM_Pause");
 		Assert.True(Shown("panelPauseMenu"));
+		Assert.Equal(0.1f, GameManager.instance.sensitivy);
 		Do("type sliderSensitivity 0.4", "enter sliderSensitivity");
 		Assert.Equal(0.4f, GameManager.instance.sensitivy);
 		Assert.Equal(0f, PlayerPrefs.GetFloat("Sensitivity"));
@@ -74,10 +75,11 @@ public class PlayTests : GameTest
 	public void AfterDeathTheCameraOrbitsALivingPlayerCyclesAndZoomIsClampedAndSmoothed()
 	{
 		PlayMap(0);
-		PhotonPlayer bob = Join("Bob", true), carol = Join("Carol", true);
+		PhotonPlayer bob = Join("Bob", true), carol = Join("Carol", true), dave = Join("Dave", true);
 		Do("click b_RM_Ready");
 		Transform bobs = Remote(bob, "Hunter", new Vector3(5, 0, 10)).transform;
 		Transform carols = Remote(carol, "Prop", new Vector3(-5, 0, 20)).transform;
+		Remote(dave, "Prop", new Vector3(0, 0, 30));
 		Do("stick 1 0 -1", "wait 10", "stick 1", "wait 0.1");
 		Assert.True(Shown("b_IGM_Spectate"));
 		Assert.False(Shown("Joystick"));
@@ -86,6 +88,11 @@ public class PlayTests : GameTest
 		Do("click b_IGM_Spectate", "wait 0.1");
 		Assert.Equal(carols, CamSpect.instance.player);
 		Assert.InRange(Vector3.Distance(Camera.main.transform.position, carols.position), 4, 11);
+		// Watching Dave, the last in the list, who then leaves: the next tap goes back to Bob.
+		Do("click b_IGM_Spectate");
+		LoopbackService.RemovePlayer(dave);
+		Do("wait 0.1", "click b_IGM_Spectate");
+		Assert.Equal(bobs, CamSpect.instance.player);
 		CamSpect.instance.camZoom = 3;
 		Do("wait 0.05");
 		Assert.Equal(1f, CamSpect.instance.camZoom);

@@ -111,9 +111,9 @@ namespace UnityEngine
 			File.WriteAllLines(file, lines);
 		}
 
-		public static float GetFloat(string key)
+		public static float GetFloat(string key, float defaultValue = 0)
 		{
-			return Values.TryGetValue(key, out string v) ? float.Parse(v, CultureInfo.InvariantCulture) : 0;
+			return Values.TryGetValue(key, out string v) ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
 		}
 
 		public static void SetFloat(string key, float value)
