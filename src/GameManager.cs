@@ -73,8 +73,8 @@ public class GameManager : MonoBehaviour
 
 	public void ChangeStateButton2(bool show)
 	{
-		fpsControl.GetZone(2).disableGui = show;
-		topControl.GetZone(2).disableGui = show;
+		fpsControl.GetZone(ControlGame.ZONE_ACTION).disableGui = show;
+		topControl.GetZone(ControlGame.ZONE_ACTION).disableGui = show;
 	}
 
 	public void ChangeStateFpsView(bool show)
