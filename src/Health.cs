@@ -21,7 +21,7 @@ public class Health : MonoBehaviour {
 	}
 
 	// Run on every client by MovementNetwork.DoDamageHp.
-	public void RH(){
+	public void ReceiveHit(){
 		health = Hurt(gameObject, myPV, health, missDamage, 0);
 	}
 

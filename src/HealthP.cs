@@ -15,7 +15,7 @@ public class HealthP : MonoBehaviour {
 	}
 
 	// A hunter's hit, run on every client by MovementNetwork.DoDamageHp.
-	public void RH(string attacker, int idAttacker){
+	public void ReceiveHit(string attacker, int idAttacker){
 		health = Health.Hurt(gameObject, myPV, health, shotDamage, idAttacker);
 	}
 

@@ -111,12 +111,12 @@ public class MovementNetwork : MonoBehaviour {
 	}
 
 	[RPC]
-	public void DoDamageHp(string attacker, int IDAttacker){
+	public void DoDamageHp(string attacker, int idAttacker){
 
 		if(hp){
-			hp.RH(attacker, IDAttacker);
+			hp.ReceiveHit(attacker, idAttacker);
 		}else{
-			h.RH();
+			h.ReceiveHit();
 		}
 	}
 
