@@ -485,21 +485,21 @@ public class GuiInteraction : MonoBehaviour {
 					customHash.Add("Gm",GameManager.instance.gameMode);
 					// Only the property names in this array appear in the lobby room list.
 					// GetRoomList reads "L" and "View" from that list, so both must stay in it.
-					string[] s = {"L","View","Gm"}; 
+					string[] propertiesInLobby = {"L","View","Gm"}; 
 
 					// The second argument is room visibility. A private room is left out of the
 					// lobby list and can only be joined by typing its exact name in
 					// JoinCustomGamePrivate.
-					PhotonNetwork.CreateRoom(in_CGM_CreateNewRoomName.text, false, true,6,customHash,s);
+					PhotonNetwork.CreateRoom(in_CGM_CreateNewRoomName.text, false, true,6,customHash,propertiesInLobby);
 				}else{											//Publique custom room
 					ExitGames.Client.Photon.Hashtable customHash = new ExitGames.Client.Photon.Hashtable();
 					customHash.Add("L",mapSelected);
 					customHash.Add("View",GameManager.instance.FpsMode);
 					customHash.Add("Gm",GameManager.instance.gameMode);
-					string[] s = {"L","View","Gm"}; 
+					string[] propertiesInLobby = {"L","View","Gm"}; 
 
 					// The limit of 6 players matches the "/6" shown in SetCustomRoomInfoGui.
-					PhotonNetwork.CreateRoom(in_CGM_CreateNewRoomName.text, true, true,6,customHash,s);
+					PhotonNetwork.CreateRoom(in_CGM_CreateNewRoomName.text, true, true,6,customHash,propertiesInLobby);
 				}
 			}
 		}

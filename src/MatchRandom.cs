@@ -63,8 +63,8 @@ public class MatchRandom : MonoBehaviour {
 		properties.Add("View", GameManager.instance.FpsMode);
 		properties.Add("Gm", GameManager.instance.gameMode);
 
-		string[] mmm = new string[]{"L", "View", "Gm"};
-		PhotonNetwork.CreateRoom(string.Empty, true, true, 6, properties, mmm);
+		string[] propertiesInLobby = new string[]{"L", "View", "Gm"};
+		PhotonNetwork.CreateRoom(string.Empty, true, true, 6, properties, propertiesInLobby);
 	}
 
 	void OnPhotonJoinRoomFailed(){
