@@ -379,7 +379,7 @@ public class GameManager : MonoBehaviour
 			// Skips missing players and the one already watched.
 			if(listPlayerInfo[i].playerGO != null && listPlayerInfo[i].playerGO != lastSpecGo)
 			{
-				CamSpect.instance.player = (listPlayerInfo[i].playerGO.transform);
+				CamSpect.instance.player = listPlayerInfo[i].playerGO.transform;
 				lastSpecGo = listPlayerInfo[i].playerGO;
 				idSpectate = i;
 				break;
@@ -398,7 +398,7 @@ public class GameManager : MonoBehaviour
 			{
 				Debug.Log("Spectate : " + listPlayerInfo[i].playerGO.name);
 
-				CamSpect.instance.player = (listPlayerInfo[i].playerGO.transform);
+				CamSpect.instance.player = listPlayerInfo[i].playerGO.transform;
 				lastSpecGo = listPlayerInfo[i].playerGO;
 
 				idSpectate = i;

@@ -196,7 +196,7 @@ public class GuiInteraction : MonoBehaviour {
 		string username = PlayerPrefs.GetString("Username");
 		// An empty stored name leaves the input text as it was.
 		if(username != string.Empty){
-			in_MM_Username.text = PlayerPrefs.GetString("Username");
+			in_MM_Username.text = username;
 		}
 	}
 	
@@ -938,8 +938,7 @@ public class GuiInteraction : MonoBehaviour {
 		if(PhotonNetwork.connected){
 			// countOfPlayers is the count reported by Photon for the whole server, not for one
 			// room.
-			int i = PhotonNetwork.countOfPlayers;
-			labelMUMAmountPlayer.text = i.ToString()+" Player Connected";
+			labelMUMAmountPlayer.text = PhotonNetwork.countOfPlayers.ToString()+" Player Connected";
 		}else{
 			labelMUMAmountPlayer.text = "n/a You are not connected";
 		}
